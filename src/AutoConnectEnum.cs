@@ -1,0 +1,9 @@
+namespace ELVIRIA.Windows.Client.UI
+{
+    public enum AutoConnectEnum
+    {
+        AutoConnectEnable,
+        AutoConnectDisable,
+        AutoConnectNoChange
+    }
+}

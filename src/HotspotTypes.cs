@@ -1,0 +1,12 @@
+namespace ELVIRIA.Windows.Client.UI
+{
+    public enum HotspotTypes
+    {
+        Unknown,
+        Encrypted,
+        ThirdParty,
+        Private,
+        Partner,
+        ATT
+    };
+}

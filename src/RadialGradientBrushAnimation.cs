@@ -1,0 +1,163 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+
+namespace ELVIRIA.Windows.Client.UI
+{
+    /// <summary>
+    /// Class representing Radial Gradient Brush animation
+    /// </summary>
+    public class RadialGradientBrushAnimation : RadialGradientBrushAnimationBase
+    {
+        /// <summary>
+        /// Static constructor for class RadialGradientBrushAnimation
+        /// </summary>
+        static RadialGradientBrushAnimation()
+        {
+            Type ownerType = typeof(RadialGradientBrush);
+            Type typeofThis = typeof(RadialGradientBrushAnimation);
+            PropertyChangedCallback changedCallback = AnimationFunction_Changed;
+            ValidateValueCallback validateCallback = ValidateValues;
+            // The second argument is the value type and the third is the class that owns the
+            // property. Both default to null and share one change callback and one validator.
+            FromProperty = DependencyProperty.Register("From", ownerType, typeofThis, new PropertyMetadata(null, changedCallback), validateCallback);
+            ToProperty = DependencyProperty.Register("To", ownerType, typeofThis, new PropertyMetadata(null, changedCallback), validateCallback);
+        }
+
+        public static readonly DependencyProperty FromProperty;
+        public static readonly DependencyProperty ToProperty;
+
+        /// <summary>
+        /// Validates values
+        /// </summary>
+        /// <param name="value">Value to validate</param>
+        /// <returns>Returns whether the validation was a success or not</returns>
+        private static bool ValidateValues(object value)
+        {
+            // Every value is accepted, null included.
+            return true;
+        }
+
+        /// <summary>
+        /// Function that gets called when the value of the Animation object changed
+        /// </summary>
+        /// <param name="d">Dependency Object</param>
+        /// <param name="e">Dependency Property Changed Event Arguments</param>
+        private static void AnimationFunction_Changed(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            RadialGradientBrushAnimation animation = (RadialGradientBrushAnimation)d;
+        }
+
+        /// <summary>
+        /// Constructor without parameters
+        /// </summary>
+        public RadialGradientBrushAnimation()
+        {
+            /* Empty constructor */
+        }
+
+        /// <summary>
+        /// Constructor with parameters
+        /// </summary>
+        /// <param name="fromValue">From Value</param>
+        /// <param name="toValue">To Value</param>
+        /// <param name="duration">Duration</param>
+        public RadialGradientBrushAnimation(RadialGradientBrush fromValue, RadialGradientBrush toValue, Duration duration)
+            : this()
+        {
+            this.From     = fromValue;
+            this.To       = toValue;
+            // Duration is inherited from Timeline.
+            this.Duration = duration;
+        }
+
+        /// <summary>
+        /// Gets or sets RadialGradientBrush From
+        /// </summary>
+        public RadialGradientBrush From
+        {
+            get { return (RadialGradientBrush)GetValue(FromProperty); }
+            set { SetValue(FromProperty, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets RadialGradientBrush To
+        /// </summary>
+        public RadialGradientBrush To
+        {
+            get { return (RadialGradientBrush)GetValue(ToProperty); }
+            set { SetValue(ToProperty, value); }
+        }
+
+        /// <summary>
+        /// Gets the instance of a class based on the original starting value, destination value, and provided AnimationClock
+        /// </summary>
+        /// <param name="defaultOriginValue">The original starting value for the animation</param>
+        /// <param name="defaultDestinationValue">The destination value provided to the animation</param>
+        /// <param name="animationClock">The clock for the animation</param>
+        /// <returns>RadialGradientBrush</returns>
+        protected override RadialGradientBrush GetCurrentValueCore(RadialGradientBrush defaultOriginValue, RadialGradientBrush defaultDestinationValue, AnimationClock animationClock)
+        {
+            // From and To must both be set before the clock runs. Stops are paired by index, so
+            // unequal counts cannot be blended, and the whole animation then shows From unchanged.
+            if (this.From.GradientStops.Count != this.To.GradientStops.Count)
+            {
+                return this.From; /* Different gradient stops, no interpolation possible, just use the From value */
+            }
+
+            // CurrentProgress has no value while the clock is not running, so From is shown.
+            if (!animationClock.CurrentProgress.HasValue)
+            {
+                return this.From; /* No interpolation possible, just use the From value */
+            }
+
+            /* Linear interpolation between the gradients (from --> to) using the animationClock.CurrentProgress.Value as a percentage */
+            RadialGradientBrush radialGradientBrush = new RadialGradientBrush();
+            // Each value moves linearly, From + (To - From) * progress. At progress 0.25, a
+            // RadiusX going from 0.5 to 1.0 gives 0.625.
+            radialGradientBrush.Center         = this.From.Center + (this.To.Center - this.From.Center) * animationClock.CurrentProgress.Value;
+            radialGradientBrush.GradientOrigin = this.From.GradientOrigin + (this.To.GradientOrigin - this.From.GradientOrigin) * animationClock.CurrentProgress.Value;
+            radialGradientBrush.RadiusX        = this.From.RadiusX + (this.To.RadiusX - this.From.RadiusX) * animationClock.CurrentProgress.Value;
+            radialGradientBrush.RadiusY        = this.From.RadiusY + (this.To.RadiusY - this.From.RadiusY) * animationClock.CurrentProgress.Value;
+
+            /* Add the colors of the gradient brushes along their timeline */
+            for (int i = 0; i < this.From.GradientStops.Count; i++)
+            {
+                GradientStop startStop = this.From.GradientStops[i];
+                GradientStop endStop   = this.To.GradientStops[i];
+                Color startColor       = startStop.Color;
+                Color endColor         = endStop.Color;
+
+                /* Interpolate between two colors */
+                Color difference = Color.Subtract(endColor, startColor);
+                difference = Color.Multiply(difference, (float)animationClock.CurrentProgress.Value);
+                difference = Color.Add(difference, startColor);
+
+                /* Interpolate between two positions */
+                double startPosition       = startStop.Offset;
+                double endPosition         = endStop.Offset;
+                // Offsets move too, so a stop can slide as well as change colour. With 0.2 to 0.6
+                // at progress 0.5, the offset is 0.4.
+                double currentPosition     = startPosition + (endPosition - startPosition) * animationClock.CurrentProgress.Value;
+
+                /* Add to the resulting brush */
+                radialGradientBrush.GradientStops.Add(new GradientStop(difference, currentPosition));
+            }
+
+            return radialGradientBrush;
+        }
+
+        /// <summary>
+        /// Create a new instance of RadialGradientBrushAnimation
+        /// </summary>
+        /// <returns>A new instance of RadialGradientBrushAnimation</returns>
+        protected override Freezable CreateInstanceCore()
+        {
+            // Freezable cloning relies on this override returning a fresh instance of this exact
+            // type.
+            return new RadialGradientBrushAnimation();
+        }
+    }
+}

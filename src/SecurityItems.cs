@@ -1,0 +1,10 @@
+using ELVIRIAWindowsClientCOMAdapterServerLib;
+
+namespace ELVIRIA.Windows.Client.UI
+{
+    public enum SecurityItems
+    {
+        Firewall = 0,
+        AntiMalware
+    }
+}
