@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using ELVIRIA.Windows.Client.Infrastructure.Log;
-using ELVIRIA.Windows.Client.UI.Automation;
 using ELVIRIA.Windows.Client.UI.Properties;
 using ELVIRIAWindowsClientCOMAdapterServerLib;
 
@@ -80,9 +79,10 @@ namespace ELVIRIA.Windows.Client.UI
             UpdateDetails(connectionData);
         }
 
-        public void UpdateDetails(IConnection connectionData)
+        public void UpdateDetails(IConnection connectionData, bool updateall = false)
         {
-            Boolean first = false;
+            // updateall redraws every field, as on the first call.
+            Boolean first = updateall;
             Boolean changed = false;
 
             // Input that is not a dial connection is ignored and leaves the current display as it
@@ -171,6 +171,11 @@ namespace ELVIRIA.Windows.Client.UI
             {
                 CurrentDialData = wanData;
             }
+        }
+
+        public void UpdateUI()
+        {
+            UpdateDetails(CurrentDialData, true);
         }
     }
 }

@@ -275,6 +275,16 @@ namespace ELVIRIA.Windows.Client.UI
 
             return bm;
         }
+
+        public static BitmapImage UnCheckedBoxHImage
+        {
+            get { return GetImage("UnCheckedBoxH.png"); }
+        }
+
+        public static BitmapImage CheckedBoxHImage
+        {
+            get { return GetImage("CheckedBoxH.png"); }
+        }
     }
 
 	public class ELVIRIAResUtils

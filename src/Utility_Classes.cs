@@ -25,7 +25,7 @@ namespace ELVIRIA.Windows.Client.UI
                 case HotspotTypes.Private: SSIDTypeImg = ELVIRIAImageCache.GetImage("ic_unlock_orange.png");
                     break;
                 // Open shares the yellow ball icon with any type not listed here.
-                case HotspotTypes.Open:
+                case HotspotTypes.ThirdParty:
                 default: SSIDTypeImg = ELVIRIAImageCache.GetImage("ic_yellow_ball.png");
                     break;
                 case HotspotTypes.Encrypted: SSIDTypeImg = ELVIRIAImageCache.GetImage("ic_lock_orange.png");

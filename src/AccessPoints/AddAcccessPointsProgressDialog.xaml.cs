@@ -70,9 +70,10 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         return;
       if (!successful)
       {
-        // Result is set before Close so OnClosing sees Failed and does not run the cancel action.
-        DialogResult = false;
+        // Result is set before DialogResult, which closes the window, so OnClosing sees Failed and
+        // does not run the cancel action.
         Result = DialogResultType.Failed;
+        DialogResult = false;
         Close();
       }
       else
@@ -82,10 +83,10 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         // When the next component to process is nothing, then we know we are done.
         if (nextComponent == UpdateComponentType.None)
         {
-          DialogResult = true;
+          // Result is set before DialogResult, which closes the window, so the cancel action does
+          // not run.
           Result = DialogResultType.Successful;
-          // Close is queued on the dispatcher; Result is already Successful, so the cancel action
-          // will not run when it happens.
+          DialogResult = true;
           Dispatcher.BeginInvoke(new Action(Close));
         }
         else

@@ -118,6 +118,25 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
                         (this.m_prcCheckBox.IsEnabled && this.m_prcCheckBox.IsChecked == true);
       this.m_buttonAddDatabases.IsEnabled = anyChecked;
     }
+
+    /// <summary>
+    /// Starts the update of the ticked components and shows its progress modally; closing the
+    /// progress dialog early cancels the update. The check boxes are reloaded afterwards.
+    /// </summary>
+    private void ButtonAddDatabases_Click(object sender, RoutedEventArgs e)
+    {
+      // Progress is posted to the dispatcher, so none arrives before the dialog is shown.
+      int numberOfComponents = this.m_updater.StartUpdate(this.m_updatableCollection);
+      if (numberOfComponents > 0)
+      {
+        AddAcccessPointsProgressDialog progressDialog = new AddAcccessPointsProgressDialog(this.m_logger, this.m_updater.CancelUpdate)
+          {Owner = this, Maximum = numberOfComponents};
+        this.m_updater.UpdateProgress += progressDialog.UpdateProgress;
+        progressDialog.ShowDialog();
+        this.m_updater.UpdateProgress -= progressDialog.UpdateProgress;
+      }
+      this.UpdateDataContext();
+    }
     #endregion
 
     protected override void OnClosed(EventArgs e)

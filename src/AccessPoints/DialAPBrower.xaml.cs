@@ -125,25 +125,25 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
             m_logger.LogInfo("AP dial browser opened");
 
             // Initialize UI texts
-            Title = Resources.DialAPBrowserTitle;
+            Title = Properties.Resources.DialAPBrowserTitle;
 
             m_headerTextBlock.Inlines.Clear();
-            m_headerTextBlock.Inlines.Add(Resources.DialAPBrowserTitle);
+            m_headerTextBlock.Inlines.Add(Properties.Resources.DialAPBrowserTitle);
 
-            m_searchGroupBox.Header = Resources.SearchBy;
-            m_searchDialButton.Content = Resources.Search;
-            m_countryLabel.Content = Resources.Country + ":";
-            m_areaCodeLabel.Content = Resources.DialAreaCodeLabel + ":";
-            m_cityCodeLabel.Content = Resources.DialCityCodeLabel + ":";
-            m_regionLabel.Content = Resources.Region + ":";
-            m_cityLabel.Content = Resources.City + ":";
+            m_searchGroupBox.Header = Properties.Resources.SearchBy;
+            m_searchDialButton.Content = Properties.Resources.Search;
+            m_countryLabel.Content = Properties.Resources.Country + ":";
+            m_areaCodeLabel.Content = Properties.Resources.DialAreaCodeLabel + ":";
+            m_cityCodeLabel.Content = Properties.Resources.DialCityCodeLabel + ":";
+            m_regionLabel.Content = Properties.Resources.Region + ":";
+            m_cityLabel.Content = Properties.Resources.City + ":";
 
-            m_phonenumberColumn.Header = Resources.DialPhoneNumber;
-            m_cityNameColumn.Header = Resources.City;
-            m_regionNameColumn.Header = Resources.Region;
-            m_callTypeColumn.Header = Resources.CallType;
-            m_modemTypeColumn.Header = Resources.Modem;
-            m_commentColumn.Header = Resources.Comment;
+            m_phonenumberColumn.Header = Properties.Resources.DialPhoneNumber;
+            m_cityNameColumn.Header = Properties.Resources.City;
+            m_regionNameColumn.Header = Properties.Resources.Region;
+            m_callTypeColumn.Header = Properties.Resources.CallType;
+            m_modemTypeColumn.Header = Properties.Resources.Modem;
+            m_commentColumn.Header = Properties.Resources.Comment;
 
             m_dataGrid.Sorting += HandleDataGridSorting;
 
@@ -239,7 +239,7 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         {
             if (!m_duringCountrySelection)
             {
-                m_lastSearchType = COMADAPTER_ENUM_SEARCH_TYPE.COMADAPTER_SEARCH_BY_NUMBER;
+                m_lastSearchType = COMADAPTER_ENUM_SEARCH_TYPE.COMADAPTER_ENUM_SEARCH_TYPE_NUMBER;
             }
         }
 
@@ -247,7 +247,7 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         {
             if (!m_duringCountrySelection)
             {
-                m_lastSearchType = COMADAPTER_ENUM_SEARCH_TYPE.COMADAPTER_SEARCH_BY_LOCATION;
+                m_lastSearchType = COMADAPTER_ENUM_SEARCH_TYPE.COMADAPTER_ENUM_SEARCH_TYPE_LOCATION;
             }
         }
 
@@ -538,7 +538,7 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
 
         private void PerformLastSearchSelection()
         {
-            if (m_lastSearchType == COMADAPTER_ENUM_SEARCH_TYPE.COMADAPTER_SEARCH_BY_NUMBER)
+            if (m_lastSearchType == COMADAPTER_ENUM_SEARCH_TYPE.COMADAPTER_ENUM_SEARCH_TYPE_NUMBER)
             {
                 SelectPhoneRadioButton();
             }
@@ -662,7 +662,7 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
             // An empty result still replaces the grid contents before the notice is shown.
             if (accessPointList.Count == 0)
             {
-                var aMsgBox = new ELVIRIAMessageBox(this, Resources.NoAccessPoints, Resources.DefaultMessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                var aMsgBox = new ELVIRIAMessageBox(this, Properties.Resources.NoAccessPoints, Properties.Resources.DefaultMessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 aMsgBox.Owner = this;
                 aMsgBox.ShowDialog();
             }

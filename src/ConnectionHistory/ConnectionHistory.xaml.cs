@@ -170,8 +170,7 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
         {
             m_netClientDll.GenerateEventLog();
 
-            // This checks the event log path, while the data access reads from the log path; both
-            // must point to the same folder for this check to mean anything.
+            // The engine writes the log to the event log path, and the data access reads it from there.
             if (!File.Exists(Path.Combine(AGNUIUtils.GetEventLogPath,
                     "ConnectionHistory.xml")))
             {

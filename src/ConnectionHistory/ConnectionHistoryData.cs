@@ -44,7 +44,7 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
         /// <summary>
         /// Resolved once per process, so a change of log path later on is not picked up.
         /// </summary>
-        static private readonly string filePath = Path.Combine(AGNUIUtils.GetLogPath, "ConnectionHistory.xml"); 
+        static private readonly string filePath = Path.Combine(AGNUIUtils.GetEventLogPath, "ConnectionHistory.xml"); 
 
         XDocument xDoc;
         private List<ConnectionHistoryData> m_SummaryDataList;

@@ -259,6 +259,12 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
             }
         }
         
+        public static string CallType {
+            get {
+                return ResourceManager.GetString("CallType", resourceCulture);
+            }
+        }
+        
         public static string Cancel {
             get {
                 return ResourceManager.GetString("Cancel", resourceCulture);
@@ -274,6 +280,12 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
         public static string CannotAccessDBServer {
             get {
                 return ResourceManager.GetString("CannotAccessDBServer", resourceCulture);
+            }
+        }
+        
+        public static string City {
+            get {
+                return ResourceManager.GetString("City", resourceCulture);
             }
         }
         
@@ -475,6 +487,12 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
             }
         }
         
+        public static string Country {
+            get {
+                return ResourceManager.GetString("Country", resourceCulture);
+            }
+        }
+        
         public static string CurrentHotspot {
             get {
                 return ResourceManager.GetString("CurrentHotspot", resourceCulture);
@@ -550,6 +568,60 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
         public static string DeviceModel {
             get {
                 return ResourceManager.GetString("DeviceModel", resourceCulture);
+            }
+        }
+        
+        public static string DialAPBrowserTitle {
+            get {
+                return ResourceManager.GetString("DialAPBrowserTitle", resourceCulture);
+            }
+        }
+        
+        public static string DialAreaCodeLabel {
+            get {
+                return ResourceManager.GetString("DialAreaCodeLabel", resourceCulture);
+            }
+        }
+        
+        public static string DialCityCodeLabel {
+            get {
+                return ResourceManager.GetString("DialCityCodeLabel", resourceCulture);
+            }
+        }
+        
+        public static string DialPhoneNumber {
+            get {
+                return ResourceManager.GetString("DialPhoneNumber", resourceCulture);
+            }
+        }
+        
+        public static string DialPrefix {
+            get {
+                return ResourceManager.GetString("DialPrefix", resourceCulture);
+            }
+        }
+        
+        public static string DialSelectionHeader {
+            get {
+                return ResourceManager.GetString("DialSelectionHeader", resourceCulture);
+            }
+        }
+        
+        public static string DialSelectionModemLabel {
+            get {
+                return ResourceManager.GetString("DialSelectionModemLabel", resourceCulture);
+            }
+        }
+        
+        public static string DialSelectionRememberCheckBox {
+            get {
+                return ResourceManager.GetString("DialSelectionRememberCheckBox", resourceCulture);
+            }
+        }
+        
+        public static string DialSelectionTitle {
+            get {
+                return ResourceManager.GetString("DialSelectionTitle", resourceCulture);
             }
         }
         
@@ -682,6 +754,36 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
         public static string GeoRegionNotDownloaded2 {
             get {
                 return ResourceManager.GetString("GeoRegionNotDownloaded2", resourceCulture);
+            }
+        }
+        
+        public static string GPSCurrentPosition {
+            get {
+                return ResourceManager.GetString("GPSCurrentPosition", resourceCulture);
+            }
+        }
+        
+        public static string GPSNoSatFound {
+            get {
+                return ResourceManager.GetString("GPSNoSatFound", resourceCulture);
+            }
+        }
+        
+        public static string GPSSearchforSat {
+            get {
+                return ResourceManager.GetString("GPSSearchforSat", resourceCulture);
+            }
+        }
+        
+        public static string GPSStatusIdle {
+            get {
+                return ResourceManager.GetString("GPSStatusIdle", resourceCulture);
+            }
+        }
+        
+        public static string GPSWarningMessage {
+            get {
+                return ResourceManager.GetString("GPSWarningMessage", resourceCulture);
             }
         }
         
@@ -1081,6 +1183,12 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
             }
         }
         
+        public static string Modem {
+            get {
+                return ResourceManager.GetString("Modem", resourceCulture);
+            }
+        }
+        
         public static string NA {
             get {
                 return ResourceManager.GetString("NA", resourceCulture);
@@ -1165,6 +1273,12 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
             }
         }
         
+        public static string NoPhoneNumberSelected {
+            get {
+                return ResourceManager.GetString("NoPhoneNumberSelected", resourceCulture);
+            }
+        }
+        
         public static string NoPreferredHotspotsMessage {
             get {
                 return ResourceManager.GetString("NoPreferredHotspotsMessage", resourceCulture);
@@ -1174,6 +1288,24 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
         public static string NotAvailable {
             get {
                 return ResourceManager.GetString("NotAvailable", resourceCulture);
+            }
+        }
+        
+        public static string NumberToDial {
+            get {
+                return ResourceManager.GetString("NumberToDial", resourceCulture);
+            }
+        }
+        
+        public static string NYNumberText1 {
+            get {
+                return ResourceManager.GetString("NYNumberText1", resourceCulture);
+            }
+        }
+        
+        public static string NYNumberText2 {
+            get {
+                return ResourceManager.GetString("NYNumberText2", resourceCulture);
             }
         }
         
@@ -1258,6 +1390,18 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
         public static string SaveExportAccessPointAs {
             get {
                 return ResourceManager.GetString("SaveExportAccessPointAs", resourceCulture);
+            }
+        }
+        
+        public static string Search {
+            get {
+                return ResourceManager.GetString("Search", resourceCulture);
+            }
+        }
+        
+        public static string SearchBy {
+            get {
+                return ResourceManager.GetString("SearchBy", resourceCulture);
             }
         }
         
