@@ -275,7 +275,8 @@ namespace ELVIRIA.Windows.Client.UI
                 SignalStrengthConvert.ToBars(wifi.SignalStrengthPercentage) <= 1)
             {
                 LowSignalShown = true;
-                LowSignalStrengthNotificationDialog dialog = new LowSignalStrengthNotificationDialog();
+                // Owned, so that it closes with this window and does not keep the program running.
+                LowSignalStrengthNotificationDialog dialog = new LowSignalStrengthNotificationDialog { Owner = this };
                 dialog.Closed += (s, e) => LowSignalNeverAgain = dialog.WasOKButtonPressed && dialog.DoNotDisplayAgainSelected;
                 dialog.Show();
             }

@@ -107,7 +107,8 @@ namespace ELVIRIAWindowsClientCOMAdapterServerLib
                 : new ConnectionTypeInfo(true, "Ethernet network available through " + wired.Name, wired.Description, FormatSpeed(wired), null);
 
             List<Hotspot> hotspots = ReadHotspots();
-            string ssid = m_active?.Type == COMADAPTER_CONNECTION_TYPE.COMADAPTER_CONNECTION_TYPE_WIFI ? m_active.Name : null;
+            ActiveConnection active = m_active;
+            string ssid = active?.Type == COMADAPTER_CONNECTION_TYPE.COMADAPTER_CONNECTION_TYPE_WIFI ? active.Name : null;
             Array subtypes = hotspots.GroupBy(h => h.Subtype).Select(g => new WiFiSubtype(g.Key,
                 g.Select(h => new Hotspot(h.HotspotName, h.SignalStrengthPercentage, h.Subtype, h.IsEncrypted, h.HotspotName == ssid))
                  .ToArray<IWiFiAvailableHotspots>())).ToArray();
@@ -173,8 +174,11 @@ namespace ELVIRIAWindowsClientCOMAdapterServerLib
             ConnectingStatusChanged?.Invoke(COMADAPTER_CONNECTING_STATUS.COMADAPTER_CONNECTING_INITIALIZING);
             if (cts.Token.WaitHandle.WaitOne(StepTime))
                 return;
-            ConnectingStatusChanged?.Invoke(wifi ? COMADAPTER_CONNECTING_STATUS.COMADAPTER_CONNECTING_WITH_WIFI
-                                                 : COMADAPTER_CONNECTING_STATUS.COMADAPTER_CONNECTING_WITH_WIRE);
+            // Under the lock, so a cancel's NOT_CONNECTING is never followed by this status.
+            lock (m_lock)
+                if (!cts.IsCancellationRequested)
+                    ConnectingStatusChanged?.Invoke(wifi ? COMADAPTER_CONNECTING_STATUS.COMADAPTER_CONNECTING_WITH_WIFI
+                                                         : COMADAPTER_CONNECTING_STATUS.COMADAPTER_CONNECTING_WITH_WIRE);
             if (cts.Token.WaitHandle.WaitOne(StepTime))
                 return;
 
@@ -252,8 +256,11 @@ namespace ELVIRIAWindowsClientCOMAdapterServerLib
             ThroughputSampled?.Invoke(receivedPerSecond, sentPerSecond, active.Total);
 
             Connection snapshot = Snapshot(active);
-            if (!snapshot.SameAs(active.Snapshot) && m_active == active)
-                Connected?.Invoke(active.Snapshot = snapshot, (int)(DateTime.Now - active.Start).TotalSeconds, 0);
+            // Under the lock, so a Disconnected is never followed by this connection's update.
+            if (!snapshot.SameAs(active.Snapshot))
+                lock (m_lock)
+                    if (m_active == active)
+                        Connected?.Invoke(active.Snapshot = snapshot, (int)(DateTime.Now - active.Start).TotalSeconds, 0);
         }
 
         Connection Snapshot(ActiveConnection active)
@@ -279,12 +286,14 @@ namespace ELVIRIAWindowsClientCOMAdapterServerLib
         /// </summary>
         public void ConnectWithOtherInstanceParams()
         {
+            // The other copy writes its file just after posting; an older one is from a request this copy ignored.
+            DateTime asked = DateTime.UtcNow.AddSeconds(-5);
             Task.Run(() =>
             {
                 string path = FilePath("PendingParams.txt");
-                for (int i = 0; i < 50 && !File.Exists(path); i++)
+                for (int i = 0; i < 50 && File.GetLastWriteTimeUtc(path) < asked; i++)
                     Thread.Sleep(100);
-                if (!File.Exists(path))
+                if (File.GetLastWriteTimeUtc(path) < asked)
                     return;
                 string[] args = File.ReadAllLines(path);
                 File.Delete(path);
