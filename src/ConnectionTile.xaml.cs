@@ -235,6 +235,7 @@ namespace ELVIRIA.Windows.Client.UI
                 // changes without another call.
                 StatusText.SetResourceReference(TextBlock.ForegroundProperty, (StatusReady ? SystemColors.WindowTextBrushKey : SystemColors.GrayTextBrushKey));
                 ConnectText.SetResourceReference(TextBlock.ForegroundProperty, SystemColors.WindowTextBrushKey);
+                BorderBackground.SetResourceReference(Border.BackgroundProperty, SystemColors.WindowBrushKey);
 
                 if (ConnectReady)
                 {
@@ -251,6 +252,8 @@ namespace ELVIRIA.Windows.Client.UI
                 ConnTileType.Style = (Style)this.FindResource("LinkButton");
                 StatusText.Foreground = (Brush)this.FindResource(StatusReady ? "StatusReadyColor" : "StatusNotReadyColor");
                 ConnectText.Foreground = (Brush)this.FindResource("ConnectTextColor");
+                // OuterTileStyle gives the white background again.
+                BorderBackground.ClearValue(Border.BackgroundProperty);
 
                 if (ConnectReady)
                 {

@@ -56,7 +56,6 @@ namespace ELVIRIA.Windows.Client.UI
         /// </summary>
         private ClientConnectionTypes ConnectingType;
         private bool LowSignalShown;
-        private bool LowSignalNeverAgain;
 
         public ELVIRIAMainWin()
         {
@@ -270,14 +269,14 @@ namespace ELVIRIA.Windows.Client.UI
             }
             DetailsPanel.UpdateDetails(connection);
 
-            // Once per connection, and never again in this run after "do not display again".
-            if (connection is IWiFiConnection wifi && !LowSignalShown && !LowSignalNeverAgain &&
+            // Once per connection, and never again after "do not display again" (a user setting).
+            if (connection is IWiFiConnection wifi && !LowSignalShown && !Properties.Settings.Default.LowSignalNeverAgain &&
                 SignalStrengthConvert.ToBars(wifi.SignalStrengthPercentage) <= 1)
             {
                 LowSignalShown = true;
                 // Owned, so that it closes with this window and does not keep the program running.
                 LowSignalStrengthNotificationDialog dialog = new LowSignalStrengthNotificationDialog { Owner = this };
-                dialog.Closed += (s, e) => LowSignalNeverAgain = dialog.WasOKButtonPressed && dialog.DoNotDisplayAgainSelected;
+                dialog.Closed += (s, e) => Properties.Settings.Default.LowSignalNeverAgain = dialog.WasOKButtonPressed && dialog.DoNotDisplayAgainSelected;
                 dialog.Show();
             }
         }

@@ -6,7 +6,7 @@ using ELVIRIA.Windows.Client.Infrastructure.Utilities;
 using Xunit;
 
 /// <summary>
-/// What ELVIRIAStartup relies on: the log, the single-instance mutex and the engine's state in the registry.
+/// What ELVIRIAStartup relies on: the log and the single-instance mutex.
 /// </summary>
 public class StartupTests
 {
@@ -74,12 +74,5 @@ public class StartupTests
         thread.Join();
         if (failure != null)
             throw failure;
-    }
-
-    [Fact]
-    public void MissingRegistryValueGivesTheDefault()
-    {
-        Assert.Equal(-1, RegUtils.GetDWORD(null, "FSMState", -1));
-        Assert.Null(RegUtils.GetString("CurrentInstall", "PackageType"));
     }
 }

@@ -121,7 +121,8 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
 
     /// <summary>
     /// Starts the update of the ticked components and shows its progress modally; closing the
-    /// progress dialog early cancels the update. The check boxes are reloaded afterwards.
+    /// progress dialog early cancels the update. The outcome is then told, and the check boxes are
+    /// reloaded.
     /// </summary>
     private void ButtonAddDatabases_Click(object sender, RoutedEventArgs e)
     {
@@ -134,6 +135,21 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         this.m_updater.UpdateProgress += progressDialog.UpdateProgress;
         progressDialog.ShowDialog();
         this.m_updater.UpdateProgress -= progressDialog.UpdateProgress;
+
+        // Tells the user how the update ended.
+        string message = Properties.Resources.CanceledDBDownload;
+        MessageBoxImage icon = MessageBoxImage.Information;
+        switch (progressDialog.Result)
+        {
+          case AddAcccessPointsProgressDialog.DialogResultType.Successful:
+            message = Properties.Resources.DownloadComplete;
+            break;
+          case AddAcccessPointsProgressDialog.DialogResultType.Failed:
+            message = Properties.Resources.DatabaseErrorMessage;
+            icon = MessageBoxImage.Error;
+            break;
+        }
+        new ELVIRIAMessageBox(this, message, Properties.Resources.DefaultMessageBoxTitle, MessageBoxButton.OK, icon) {Owner = this}.ShowDialog();
       }
       this.UpdateDataContext();
     }

@@ -35,6 +35,18 @@ namespace ELVIRIA.Windows.Client.UI.Properties {
             }
         }
         
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool LowSignalNeverAgain {
+            get {
+                return ((bool)(this["LowSignalNeverAgain"]));
+            }
+            set {
+                this["LowSignalNeverAgain"] = value;
+            }
+        }
+        
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("ELVIRIA.Windows.Client.UI.Properties.Resources")]

@@ -29,11 +29,11 @@ namespace ELVIRIA.Windows.Client.Infrastructure.Utilities
         }
 
         /// <summary>
-        /// Opens the help file installed beside the executable, if there is one.
+        /// Opens the help page installed beside the executable with the shell, if there is one.
         /// </summary>
         public static void LaunchHelp()
         {
-            string helpFile = Paths.ApplicationPath + "NetClient.chm";
+            string helpFile = Paths.ApplicationPath + "NetClient.htm";
             if (File.Exists(helpFile))
                 Process.Start(helpFile);
         }

@@ -22,14 +22,20 @@ namespace ELVIRIA.Windows.Client.Infrastructure.Utilities
         private static extern int GetWindowText(IntPtr hWnd, StringBuilder lpString, int nMaxCount);
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
         private static extern int GetWindowTextLength(IntPtr hWnd);
+        [DllImport("user32.dll")]
+        private static extern IntPtr GetWindow(IntPtr hWnd, uint uCmd);
+
+        private const uint GW_OWNER = 4;
 
         /// <summary>
         /// Finds a top-level window on this desktop that belongs to another process running the
-        /// module moduleName (an exe file name) and has the title windowTitle; a null title matches
-        /// any window. Returns IntPtr.Zero when there is none.
+        /// module moduleName (an exe file name), has the title windowTitle and no owner window, as a
+        /// main window has. A null title stands for the main window's default title, which the owned
+        /// message boxes share. Returns IntPtr.Zero when there is none.
         /// </summary>
         public static IntPtr FindWindow(string moduleName, string windowTitle)
         {
+            string title = windowTitle ?? UI.ELVIRIAResUtils.GetResString("DefaultMessageBoxTitle");
             HashSet<uint> processIds = new HashSet<uint>();
             int currentId = Process.GetCurrentProcess().Id;
             foreach (Process process in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(moduleName)))
@@ -42,7 +48,7 @@ namespace ELVIRIA.Windows.Client.Infrastructure.Utilities
             EnumWindows(delegate (IntPtr hWnd, IntPtr lParam)
             {
                 GetWindowThreadProcessId(hWnd, out uint processId);
-                if (processIds.Contains(processId) && (windowTitle == null || GetTitle(hWnd) == windowTitle))
+                if (processIds.Contains(processId) && GetTitle(hWnd) == title && GetWindow(hWnd, GW_OWNER) == IntPtr.Zero)
                 {
                     found = hWnd;
                     return false;
