@@ -149,7 +149,7 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
             icon = MessageBoxImage.Error;
             break;
         }
-        new ELVIRIAMessageBox(this, message, Properties.Resources.DefaultMessageBoxTitle, MessageBoxButton.OK, icon) {Owner = this}.ShowDialog();
+        new ELVIRIAMessageBox(this, message, Properties.Resources.DefaultMessageBoxTitle, MessageBoxButton.OK, icon).ShowDialog();
       }
       this.UpdateDataContext();
     }

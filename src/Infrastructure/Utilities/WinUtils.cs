@@ -30,12 +30,12 @@ namespace ELVIRIA.Windows.Client.Infrastructure.Utilities
         /// <summary>
         /// Finds a top-level window on this desktop that belongs to another process running the
         /// module moduleName (an exe file name), has the title windowTitle and no owner window, as a
-        /// main window has. A null title stands for the main window's default title, which the owned
-        /// message boxes share. Returns IntPtr.Zero when there is none.
+        /// main window has. A null or empty title stands for the main window's default title, which the
+        /// owned message boxes share. Returns IntPtr.Zero when there is none.
         /// </summary>
         public static IntPtr FindWindow(string moduleName, string windowTitle)
         {
-            string title = windowTitle ?? UI.ELVIRIAResUtils.GetResString("DefaultMessageBoxTitle");
+            string title = string.IsNullOrEmpty(windowTitle) ? UI.ELVIRIAResUtils.GetResString("DefaultMessageBoxTitle") : windowTitle;
             HashSet<uint> processIds = new HashSet<uint>();
             int currentId = Process.GetCurrentProcess().Id;
             foreach (Process process in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(moduleName)))
