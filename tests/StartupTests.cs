@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using ELVIRIA.Windows.Client.Infrastructure.Log;
 using ELVIRIA.Windows.Client.Infrastructure.Utilities;
+using ELVIRIA.Windows.Client.UI;
 using Xunit;
 
 /// <summary>
@@ -13,7 +14,7 @@ public class StartupTests
     [Fact]
     public void LogLinesReachTheFileAndLoggingAfterStopDoesNotThrow()
     {
-        string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "AGNS", "NetClient", "NetClient.log");
+        string file = Path.Combine(AGNUIUtils.GetLogPath, "NetClient.log");
         string marker = Guid.NewGuid().ToString("N");
 
         ILoggerFactory.InitLogger();

@@ -19,7 +19,7 @@ namespace ELVIRIA.Windows.Client.Infrastructure.Log
         {
             get
             {
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "AGNS", "NetClient", "NetClient.log");
+                return Path.Combine(UI.AGNUIUtils.GetLogPath, "NetClient.log");
             }
         }
 
