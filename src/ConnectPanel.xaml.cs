@@ -25,7 +25,8 @@ namespace ELVIRIA.Windows.Client.UI
 
         public void UpdateUI()
         {
-            ConnectButton.Content = Globals.MainWindow.GetString("ConnectPanelConnect");
+            // Both buttons get the caption, since the colour scheme can swap which one shows.
+            ConnectButtonN.Content = ConnectButtonHC.Content = Globals.MainWindow.GetString("ConnectPanelConnect");
             ConnectMessage.Text = Globals.MainWindow.GetString("ConnectMessage");
             AutoLoginCheckBox.Content = Globals.MainWindow.GetString("AutoLoginCheckBox");
         }

@@ -40,8 +40,8 @@ namespace ELVIRIA.Windows.Client.UI
         }
 
         /// <summary>
-        /// Starts true, so the first assignment of true raises no event and leaves ConnectButton
-        /// untouched; only a real change raises TypeAvailable or TypeNotAvailable.
+        /// Starts true, so the first assignment of true raises no event and leaves the connect
+        /// buttons untouched; only a real change raises TypeAvailable or TypeNotAvailable.
         /// </summary>
         private bool _IsAvailable = true;
         public bool IsAvailable
@@ -54,10 +54,10 @@ namespace ELVIRIA.Windows.Client.UI
 
                 _IsAvailable = value;
                 RaiseTypeAvailableEvent(_IsAvailable);
-                // Availability and selection both write ConnectButton.IsEnabled, so whichever
-                // setter ran last wins; a selected tile marked available still ends with the
-                // button enabled.
-                ConnectButton.IsEnabled = _IsAvailable;
+                // Availability and selection both write IsEnabled on both connect buttons, so
+                // whichever setter ran last wins, whatever scheme shows later; a selected tile
+                // marked available still ends with the button enabled.
+                ConnectButtonN.IsEnabled = ConnectButtonHC.IsEnabled = _IsAvailable;
             }
         }
 
@@ -77,7 +77,7 @@ namespace ELVIRIA.Windows.Client.UI
                 RaiseTypeSelectedEvent(value);
                 // A selected tile is the one already connecting, so its own connect button is
                 // disabled while the selection lasts.
-                ConnectButton.IsEnabled = !_IsSelected;
+                ConnectButtonN.IsEnabled = ConnectButtonHC.IsEnabled = !_IsSelected;
             }
         }
 
@@ -163,8 +163,8 @@ namespace ELVIRIA.Windows.Client.UI
             InitializeComponent();
             ConnectButton = ConnectButtonN;
             this.DataContext = this;
-            // Must follow InitializeComponent and the ConnectButton assignment, because it sets
-            // tab indexes and Uid on ConnectButton.
+            // Must follow InitializeComponent, because it sets tab indexes and a Uid on the
+            // connect buttons.
             SetConnectionType(ConnectionType);
         }
 
@@ -191,7 +191,8 @@ namespace ELVIRIA.Windows.Client.UI
             ConnectionName = ELVIRIAStartup.uicustom.GetTileName(this, ConnectionName);
             ConnTileType.Content = ConnectionName;
 
-            ConnectButton.Content = Globals.MainWindow.GetString("ConnectButton");
+            // Both buttons get the caption, since the colour scheme can swap which one shows.
+            ConnectButtonN.Content = ConnectButtonHC.Content = Globals.MainWindow.GetString("ConnectButton");
         }
 
         private void ConnectionTile_Loaded(object sender, RoutedEventArgs e)
@@ -278,7 +279,7 @@ namespace ELVIRIA.Windows.Client.UI
                     IconImageName = "Ethernet.png";
                     CenterIconImage = true;
                     ConnTileType.TabIndex = 2;
-                    ConnectButton.TabIndex = 3;
+                    ConnectButtonN.TabIndex = ConnectButtonHC.TabIndex = 3;
                     ConnSignalStrength.Visibility = Visibility.Hidden;
                     break;
                 case ClientConnectionTypes.Wifi:
@@ -286,7 +287,7 @@ namespace ELVIRIA.Windows.Client.UI
                     IconImageName = "WiFi.png";
                     CenterIconImage = false;
                     ConnTileType.TabIndex = 4;
-                    ConnectButton.TabIndex = 5;
+                    ConnectButtonN.TabIndex = ConnectButtonHC.TabIndex = 5;
                     ConnSignalStrength.Visibility = Visibility.Visible;
                     break;
                 case ClientConnectionTypes.Existing:
@@ -297,7 +298,7 @@ namespace ELVIRIA.Windows.Client.UI
                     ConnTileType.TabIndex = 3;
                     // The Existing tile shares tab index 3 between its link and button, and with
                     // the Ethernet button.
-                    ConnectButton.TabIndex = 3;
+                    ConnectButtonN.TabIndex = ConnectButtonHC.TabIndex = 3;
                     ConnSignalStrength.Visibility = Visibility.Hidden;
                     break;
             }
@@ -308,12 +309,12 @@ namespace ELVIRIA.Windows.Client.UI
             this.Uid = "ConnectionTile" + ConnectionType.ToString();
             this.Name = this.Uid;
             ConnTileType.Uid = "ConnectionLink" + ConnectionType.ToString();
-            // The button's Uid carries the scheme suffix it had when the type was set; switching
-            // scheme later does not rename it.
+            // Only the button of the scheme in force when the type was set gets a Uid; switching
+            // scheme later does not rename either.
             if (SystemParameters.HighContrast)
-                ConnectButton.Uid = "ConnectButtonHC" + ConnectionType.ToString();
+                ConnectButtonHC.Uid = "ConnectButtonHC" + ConnectionType.ToString();
             else
-                ConnectButton.Uid = "ConnectButtonN" + ConnectionType.ToString();
+                ConnectButtonN.Uid = "ConnectButtonN" + ConnectionType.ToString();
 
             // Forces ArrangeOverride to run again so the centring choice for the new type takes
             // effect.

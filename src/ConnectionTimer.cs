@@ -16,6 +16,8 @@ namespace ELVIRIA.Windows.Client.UI
         private TimeSpan ConnectTime;
         private readonly Timer OneSecTimer;
         private long sessionTimeout;
+        // The tick adds to ConnectTime on a pool thread while Start and Reset set it on the UI thread.
+        private readonly object ConnectTimeLock = new object();
 
         private readonly UpdateDisplayDelegate UpdateDisplayCB;
 
@@ -52,10 +54,11 @@ namespace ELVIRIA.Windows.Client.UI
             //We can't always start the timer at zero
             //because the app could potentially be closed
             //and then reopened while the client is still connected.
-            ConnectTime = new TimeSpan(
-                hours: ActiveSecondsConnected / 3600, // Active hours
-                minutes: (ActiveSecondsConnected % 3600) / 60, // Active minutes
-                seconds: ActiveSecondsConnected % 60); // Active seconds
+            lock (ConnectTimeLock)
+                ConnectTime = new TimeSpan(
+                    hours: ActiveSecondsConnected / 3600, // Active hours
+                    minutes: (ActiveSecondsConnected % 3600) / 60, // Active minutes
+                    seconds: ActiveSecondsConnected % 60); // Active seconds
 
             OneSecTimer.Start();
         }
@@ -71,13 +74,15 @@ namespace ELVIRIA.Windows.Client.UI
         /// </summary>
         public void Reset()
         {
-            ConnectTime = TimeSpan.Zero;
+            lock (ConnectTimeLock)
+                ConnectTime = TimeSpan.Zero;
 
         }
 
         private void TimerElapsed(object sender, ElapsedEventArgs e)
         {
-            ConnectTime += OneSecond;
+            lock (ConnectTimeLock)
+                ConnectTime += OneSecond;
 
             // Elapsed fires on a thread-pool thread, so the TextBlock is updated through its
             // Dispatcher.

@@ -155,7 +155,7 @@ namespace ELVIRIA.Windows.Client.UI
          manager.InitLogger();
 
          //This key will allow the IT administrator to add a Product Code to the registry executable versions part in the future.
-         Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\SOLRIVO\NetClient\Settings");
+         Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\SOLRIVO\NetClient\Settings")?.Dispose();
 
          // Run handles its own early exits. This catch only logs failures that escape it, and the
          // finally block still releases the mutex and stops the logger.
@@ -335,6 +335,7 @@ namespace ELVIRIA.Windows.Client.UI
                // This waits with no timeout. If the event is never signalled, the process stays
                // here indefinitely.
                ewh.WaitOne();
+               ewh.Dispose();
 
                bPLAPRunning = PLAPMutex.OpenExisting(PLAPMutexName);
             }
@@ -875,12 +876,12 @@ namespace ELVIRIA.Windows.Client.UI
          catch (System.Configuration.ConfigurationErrorsException ex)
          {
             // A corrupt user.config is deleted, and a new copy of the program is started that
-            // recreates it. This call returns true afterwards, so this process carries on unless
-            // the shutdown below stops it.
-            string filename = ((System.Configuration.ConfigurationErrorsException)ex.InnerException).Filename;
+            // recreates it. The WPF application does not exist yet, so this copy ends by
+            // returning false.
+            string filename = ((ex.InnerException as System.Configuration.ConfigurationErrorsException) ?? ex).Filename;
             File.Delete(filename);
             Process.Start(Assembly.GetExecutingAssembly().Location);
-            System.Windows.Application.Current.Shutdown();
+            return false;
          }
          catch (System.Exception ex)
          {

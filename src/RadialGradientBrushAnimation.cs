@@ -100,33 +100,36 @@ namespace ELVIRIA.Windows.Client.UI
         /// <returns>RadialGradientBrush</returns>
         protected override RadialGradientBrush GetCurrentValueCore(RadialGradientBrush defaultOriginValue, RadialGradientBrush defaultDestinationValue, AnimationClock animationClock)
         {
-            // From and To must both be set before the clock runs. Stops are paired by index, so
-            // unequal counts cannot be blended, and the whole animation then shows From unchanged.
-            if (this.From.GradientStops.Count != this.To.GradientStops.Count)
+            // An unset From or To takes the default origin or destination value. Stops are paired
+            // by index, so unequal counts cannot be blended, and the whole animation then shows
+            // From unchanged.
+            RadialGradientBrush from = this.From ?? defaultOriginValue;
+            RadialGradientBrush to = this.To ?? defaultDestinationValue;
+            if (from.GradientStops.Count != to.GradientStops.Count)
             {
-                return this.From; /* Different gradient stops, no interpolation possible, just use the From value */
+                return from; /* Different gradient stops, no interpolation possible, just use the From value */
             }
 
             // CurrentProgress has no value while the clock is not running, so From is shown.
             if (!animationClock.CurrentProgress.HasValue)
             {
-                return this.From; /* No interpolation possible, just use the From value */
+                return from; /* No interpolation possible, just use the From value */
             }
 
             /* Linear interpolation between the gradients (from --> to) using the animationClock.CurrentProgress.Value as a percentage */
             RadialGradientBrush radialGradientBrush = new RadialGradientBrush();
             // Each value moves linearly, From + (To - From) * progress. At progress 0.25, a
             // RadiusX going from 0.5 to 1.0 gives 0.625.
-            radialGradientBrush.Center         = this.From.Center + (this.To.Center - this.From.Center) * animationClock.CurrentProgress.Value;
-            radialGradientBrush.GradientOrigin = this.From.GradientOrigin + (this.To.GradientOrigin - this.From.GradientOrigin) * animationClock.CurrentProgress.Value;
-            radialGradientBrush.RadiusX        = this.From.RadiusX + (this.To.RadiusX - this.From.RadiusX) * animationClock.CurrentProgress.Value;
-            radialGradientBrush.RadiusY        = this.From.RadiusY + (this.To.RadiusY - this.From.RadiusY) * animationClock.CurrentProgress.Value;
+            radialGradientBrush.Center         = from.Center + (to.Center - from.Center) * animationClock.CurrentProgress.Value;
+            radialGradientBrush.GradientOrigin = from.GradientOrigin + (to.GradientOrigin - from.GradientOrigin) * animationClock.CurrentProgress.Value;
+            radialGradientBrush.RadiusX        = from.RadiusX + (to.RadiusX - from.RadiusX) * animationClock.CurrentProgress.Value;
+            radialGradientBrush.RadiusY        = from.RadiusY + (to.RadiusY - from.RadiusY) * animationClock.CurrentProgress.Value;
 
             /* Add the colors of the gradient brushes along their timeline */
-            for (int i = 0; i < this.From.GradientStops.Count; i++)
+            for (int i = 0; i < from.GradientStops.Count; i++)
             {
-                GradientStop startStop = this.From.GradientStops[i];
-                GradientStop endStop   = this.To.GradientStops[i];
+                GradientStop startStop = from.GradientStops[i];
+                GradientStop endStop   = to.GradientStops[i];
                 Color startColor       = startStop.Color;
                 Color endColor         = endStop.Color;
 

@@ -194,7 +194,7 @@ namespace ELVIRIA.Windows.Client.UI
                     // 1,000.
                     ulong newpeak = 0;
 
-                    for (int i = 2; i < TotalBytesTransferred.Count; i++)
+                    for (int i = 0; i < TotalBytesTransferred.Count; i++)
                     {
                         if (TotalBytesTransferred[i] > newpeak)
                             newpeak = (ulong)TotalBytesTransferred[i];

@@ -212,10 +212,10 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
             m_countryComboBox.ItemsSource = countryNames;
 
             // Set default dialing location
-            if (string.IsNullOrEmpty(m_defaultCountry))
+            if (string.IsNullOrEmpty(m_defaultCountry) || !countryNames.Any(data => string.Compare(data.CountryName, m_defaultCountry, StringComparison.CurrentCulture) == 0))
             {
-                // With no preset country the list defaults to "United States". First throws if
-                // that name, or the preset name, is not in the list.
+                // With no preset country, or one not in the list, the list defaults to
+                // "United States". First throws if that name is not in the list.
                 DialCountryData dialCountryData = countryNames.First(data =>
                                                                      string.Compare(data.CountryName, "United States",
                                                                                     StringComparison.CurrentCulture) == 0);
@@ -385,8 +385,9 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
                     else
                     {
                         // The preset region is applied once and then dropped, so later country
-                        // changes fall back to "(All)".
-                        m_regionComboBox.SelectedItem = m_defaultRegion;
+                        // changes fall back to "(All)"; one missing from the list selects "(All)"
+                        // at once, so SelectionChanged still runs.
+                        m_regionComboBox.SelectedItem = m_regionCollection.Contains(m_defaultRegion) ? m_defaultRegion : s_allOption;
                         m_defaultRegion = null;
                     }
                 }

@@ -285,7 +285,7 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
 
             m_countryComboBox.ItemsSource = countryNames;
             // Without a usable default country, the "United States" entry is selected.
-            if ((string.IsNullOrEmpty(m_defaultCountry) || (!string.IsNullOrEmpty(m_defaultCountry) && countryNames.Any(p => p.CountryName.Contains(m_defaultCountry)) == false)))
+            if ((string.IsNullOrEmpty(m_defaultCountry) || (!string.IsNullOrEmpty(m_defaultCountry) && countryNames.Any(p => string.Compare(p.CountryName, m_defaultCountry, StringComparison.CurrentCulture) == 0) == false)))
             {
                 var usDaCounttryData = countryNames.First(data => string.Compare(data.CountryName, "United States", StringComparison.CurrentCulture) == 0);
                 m_countryComboBox.SelectedItem = usDaCounttryData;
@@ -465,7 +465,9 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
                     }
                     else
                     {
-                        m_regionComboBox.SelectedItem = m_defaultRegion;
+                        // A preset region missing from the list selects "(All)", so SelectionChanged
+                        // still runs and the city update follows.
+                        m_regionComboBox.SelectedItem = li.Contains(m_defaultRegion) ? m_defaultRegion : s_allOption;
                         m_defaultRegion = null;
                     }
                 }
@@ -1198,9 +1200,11 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
             // Search by number
             else
             {
-                if (!String.IsNullOrEmpty(m_areaCodeTextBox.Text))
+                // Outside the NANP countries the city code box takes the area code's place.
+                TextBox areaCodeTextBox = (m_areaCodePanel.Visibility == Visibility.Visible) ? m_areaCodeTextBox : m_cityCodeTextBox;
+                if (!String.IsNullOrEmpty(areaCodeTextBox.Text))
                 {
-                    dialData.SetSelectedAreaCode(m_areaCodeTextBox.Text);
+                    dialData.SetSelectedAreaCode(areaCodeTextBox.Text);
                 }
                 if (!String.IsNullOrEmpty(m_exchangeTextBox.Text))
                 {
@@ -1229,8 +1233,9 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
 
             foreach (DialAPAuthData dialAPAuthData in connectionDataList)
             {
-                // Dial format, 0:07, 1:10, 17:intl, 3:11
-                var ap = m_selectionAccessPointList.First(selAP => selAP.AccessPoint.PhoneNumber == dialAPAuthData.GetNumberToDial());
+                // Dial format, 0:07, 1:10, 17:intl, 3:11. A number listed under several cities is
+                // matched to the row the user checked.
+                var ap = m_selectionAccessPointList.First(selAP => selAP.IsSelected && selAP.AccessPoint.PhoneNumber == dialAPAuthData.GetNumberToDial());
                 dialAPAuthData.SetFormattedDialNumber(ap.FormattedDialNumber);
                 dialAPAuthData.SetFormat(ap.Format);
                 dialAPAuthData.SetCityName(ap.AccessPoint.CityName);
@@ -1358,9 +1363,9 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
             if (iDialFormat == -1)
             {
                 iDialFormat = GetDefaultDialFormat(selectedDialAP.AccessPoint, countryData, intlCountryData);
-                // The default format is used directly as a combo box index. When it is larger than
+                // The default format is used directly as a combo box index. When it is not below
                 // the item count, the first entry is chosen instead.
-                if (iDialFormat > m_numberToDialComboBox.Items.Count)
+                if (iDialFormat >= m_numberToDialComboBox.Items.Count)
                 {
                     iDialFormat = 0;
                 }

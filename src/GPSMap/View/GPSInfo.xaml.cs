@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
@@ -88,10 +89,9 @@ namespace ELVIRIA.Windows.Client.UI.GPSMap.View
             string longitude = "";
             if (m_GPSData == null) return;
             if (netClientDLL == null) return;
-            // The coordinates use the current culture's ToString, so a comma decimal separator
-            // goes straight into the URL.
-            latitude = m_GPSData.Latitude.ToString();
-            longitude = m_GPSData.Longitude.ToString();
+            // The map URLs take a point as the decimal separator, whatever the current culture.
+            latitude = m_GPSData.Latitude.ToString(CultureInfo.InvariantCulture);
+            longitude = m_GPSData.Longitude.ToString(CultureInfo.InvariantCulture);
             // The Yahoo maps flag from the wireless WAN filter criteria chooses the Bing URL;
             // otherwise Google is used.
             IAPFilterCriteria filters = netClientDLL.GetAccessPointFilterCriteria(COMADAPTER_ENUM_PROVIDER_TYPE.COMADAPTER_ENUM_PROVIDER_TYPE_WIRELESS_WAN);
