@@ -14,7 +14,7 @@ namespace ELVIRIA.Windows.Client.UI
             InitializeComponent();
         }
 
-        private void ConnectPanel_Loaded(object sender, RoutedEventArgs e)
+        private void ConnectionTilesPanel_Loaded(object sender, RoutedEventArgs e)
         {
             Globals.MainWindow.ColorSchemeChanged += ColorSchemeChange;
             // Passing false applies the high-contrast border at load but leaves the XAML's normal
@@ -22,7 +22,7 @@ namespace ELVIRIA.Windows.Client.UI
             ColorSchemeChange(false);
         }
 
-        private void ConnectPanel_Unloaded(object sender, RoutedEventArgs e)
+        private void ConnectionTilesPanel_Unloaded(object sender, RoutedEventArgs e)
         {
             Globals.MainWindow.ColorSchemeChanged -= ColorSchemeChange;
         }
@@ -139,17 +139,17 @@ namespace ELVIRIA.Windows.Client.UI
         /// </summary>
         public int RemoveUnreferencedTiles()
         {
-            int ReferenceCount = 0;
+            int RemovedCount = 0;
             for (int index=ConnectionTilesContainer.Children.Count-1; index>=0; index--)
             {
                 ConnectionTile tile = ConnectionTilesContainer.Children[index] as ConnectionTile;
                 if (tile != null && !tile.ReferencedInLastConnSeq)
                 {
                     ConnectionTilesContainer.Children.RemoveAt(index);
-                    ReferenceCount++;
+                    RemovedCount++;
                 }
             }
-            return ReferenceCount;
+            return RemovedCount;
         }
     }
 }

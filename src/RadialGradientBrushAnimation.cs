@@ -16,14 +16,14 @@ namespace ELVIRIA.Windows.Client.UI
         /// </summary>
         static RadialGradientBrushAnimation()
         {
-            Type ownerType = typeof(RadialGradientBrush);
-            Type typeofThis = typeof(RadialGradientBrushAnimation);
+            Type propertyType = typeof(RadialGradientBrush);
+            Type ownerType = typeof(RadialGradientBrushAnimation);
             PropertyChangedCallback changedCallback = AnimationFunction_Changed;
             ValidateValueCallback validateCallback = ValidateValues;
             // The second argument is the value type and the third is the class that owns the
             // property. Both default to null and share one change callback and one validator.
-            FromProperty = DependencyProperty.Register("From", ownerType, typeofThis, new PropertyMetadata(null, changedCallback), validateCallback);
-            ToProperty = DependencyProperty.Register("To", ownerType, typeofThis, new PropertyMetadata(null, changedCallback), validateCallback);
+            FromProperty = DependencyProperty.Register("From", propertyType, ownerType, new PropertyMetadata(null, changedCallback), validateCallback);
+            ToProperty = DependencyProperty.Register("To", propertyType, ownerType, new PropertyMetadata(null, changedCallback), validateCallback);
         }
 
         public static readonly DependencyProperty FromProperty;
@@ -47,7 +47,6 @@ namespace ELVIRIA.Windows.Client.UI
         /// <param name="e">Dependency Property Changed Event Arguments</param>
         private static void AnimationFunction_Changed(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            RadialGradientBrushAnimation animation = (RadialGradientBrushAnimation)d;
         }
 
         /// <summary>
@@ -134,9 +133,9 @@ namespace ELVIRIA.Windows.Client.UI
                 Color endColor         = endStop.Color;
 
                 /* Interpolate between two colors */
-                Color difference = Color.Subtract(endColor, startColor);
-                difference = Color.Multiply(difference, (float)animationClock.CurrentProgress.Value);
-                difference = Color.Add(difference, startColor);
+                Color currentColor = Color.Subtract(endColor, startColor);
+                currentColor = Color.Multiply(currentColor, (float)animationClock.CurrentProgress.Value);
+                currentColor = Color.Add(currentColor, startColor);
 
                 /* Interpolate between two positions */
                 double startPosition       = startStop.Offset;
@@ -146,7 +145,7 @@ namespace ELVIRIA.Windows.Client.UI
                 double currentPosition     = startPosition + (endPosition - startPosition) * animationClock.CurrentProgress.Value;
 
                 /* Add to the resulting brush */
-                radialGradientBrush.GradientStops.Add(new GradientStop(difference, currentPosition));
+                radialGradientBrush.GradientStops.Add(new GradientStop(currentColor, currentPosition));
             }
 
             return radialGradientBrush;

@@ -65,7 +65,7 @@ namespace ELVIRIA.Windows.Client.UI
         private readonly TextBlock BytesRecvdText;
         private readonly TextBlock BytesSentText;
         private readonly TextBlock TotalBytesText;
-        private readonly Collection<double> TotalBytesTransferred;
+        private readonly Collection<double> BytesPerSecondHistory;
 
         private double XAxisValue;
         private readonly LinearAxis ThroughputYAxis;
@@ -104,7 +104,7 @@ namespace ELVIRIA.Windows.Client.UI
 
             NetBytesRecvdData = new ObservableCollection<KeyValuePair<double, double>>();
             NetBytesSentData = new ObservableCollection<KeyValuePair<double, double>>();
-            TotalBytesTransferred = new Collection<double>();
+            BytesPerSecondHistory = new Collection<double>();
 
             // Fills the collections before they are bound, so the chart first shows a full window
             // of zero columns. Series[0] shows sent bytes and Series[1] received; both must be
@@ -136,11 +136,11 @@ namespace ELVIRIA.Windows.Client.UI
             BytesSentText.Text = FormatConnectionSpeed(0, true);
             TotalBytesText.Text = FormatConnectionSpeed(0, false);
 
-            TotalBytesTransferred.Clear();
+            BytesPerSecondHistory.Clear();
             // History of 180 per-update totals; the zeros let an early rescale fall back to the
             // 1000-byte floor.
             for (int i = 0; i < YAxisRescalePeriod; i++)
-                TotalBytesTransferred.Add(0);
+                BytesPerSecondHistory.Add(0);
 
             NextScaleTime = DateTime.Now + YAxisRescaleInterval;
             // The axis drops straight back to the floor without waiting for the hold time.
@@ -167,8 +167,8 @@ namespace ELVIRIA.Windows.Client.UI
 
         private void UpdateRescale(ulong BytesThisSecond)
         {
-            TotalBytesTransferred.RemoveAt(0);
-            TotalBytesTransferred.Add(BytesThisSecond);
+            BytesPerSecondHistory.RemoveAt(0);
+            BytesPerSecondHistory.Add(BytesThisSecond);
 
             // A sample equal to the peak renews the 180-second hold; a larger one raises the axis
             // at once.
@@ -181,7 +181,7 @@ namespace ELVIRIA.Windows.Client.UI
                 {
                     CurrentPeak = BytesThisSecond;
                     if (ThroughputYAxis != null)
-                        ThroughputYAxis.Maximum = (double)CurrentPeak;
+                        ThroughputYAxis.Maximum = CurrentPeak;
                 }
             }
             else
@@ -194,10 +194,10 @@ namespace ELVIRIA.Windows.Client.UI
                     // 1,000.
                     ulong newpeak = 0;
 
-                    for (int i = 0; i < TotalBytesTransferred.Count; i++)
+                    for (int i = 0; i < BytesPerSecondHistory.Count; i++)
                     {
-                        if (TotalBytesTransferred[i] > newpeak)
-                            newpeak = (ulong)TotalBytesTransferred[i];
+                        if (BytesPerSecondHistory[i] > newpeak)
+                            newpeak = (ulong)BytesPerSecondHistory[i];
                     }
 
                     if (newpeak < YAxisMinMaximum)
@@ -206,7 +206,7 @@ namespace ELVIRIA.Windows.Client.UI
                     if (CurrentPeak != newpeak)
                     {
                         if (ThroughputYAxis != null)
-                            ThroughputYAxis.Maximum = (double)newpeak;
+                            ThroughputYAxis.Maximum = newpeak;
                     }
 
                     // reset the peak
@@ -242,20 +242,20 @@ namespace ELVIRIA.Windows.Client.UI
             if (IsRate)
                 str.Append("/s");
 
-            return System.Convert.ToString(str);
+            return str.ToString();
         }
 
         /// <summary>
         /// Sets TextBlock text, so it must run on the thread that owns the controls. The total
-        /// shown comes from cd, not from the rescale history.
+        /// shown comes from throughput, not from the rescale history.
         /// </summary>
-        public void UpdateThroughput(ELVIRIA.Windows.Client.Infrastructure.NetClientDLL.ThroughputData cd)
+        public void UpdateThroughput(ELVIRIA.Windows.Client.Infrastructure.NetClientDLL.ThroughputData throughput)
         {
-            AddGraphData(cd.BytesReceivedPerSecond, cd.BytesSentPerSecond);
+            AddGraphData(throughput.BytesReceivedPerSecond, throughput.BytesSentPerSecond);
 
-            BytesRecvdText.Text = FormatConnectionSpeed(cd.BytesReceivedPerSecond, true);
-            BytesSentText.Text = FormatConnectionSpeed(cd.BytesSentPerSecond, true);
-            TotalBytesText.Text = FormatConnectionSpeed(cd.TotalBytesTransferred, false);
+            BytesRecvdText.Text = FormatConnectionSpeed(throughput.BytesReceivedPerSecond, true);
+            BytesSentText.Text = FormatConnectionSpeed(throughput.BytesSentPerSecond, true);
+            TotalBytesText.Text = FormatConnectionSpeed(throughput.TotalBytesTransferred, false);
         }
     }
 }

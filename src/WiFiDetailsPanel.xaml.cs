@@ -59,21 +59,20 @@ namespace ELVIRIA.Windows.Client.UI
 		public void UpdateDetails(IConnection connectionData, bool updateall = false)
 		{
 			bool	UpdateFlag = false;
-			IWiFiConnection	ConnectionData;
-			if ((ConnectionData = connectionData as IWiFiConnection) == null)
+			IWiFiConnection	WiFiData;
+			if ((WiFiData = connectionData as IWiFiConnection) == null)
 				return;
 			
 			if (CurrentWiFiData == null)
 				updateall = true;
 
-			if (updateall || CurrentWiFiData.HotspotName != ConnectionData.HotspotName)
+			if (updateall || CurrentWiFiData.HotspotName != WiFiData.HotspotName)
 			{
-				string InfoText = String.Format("{0} {1}", Properties.Resources.ConnectedTo, ConnectionData.HotspotName);
-				WifiInfo.Text = InfoText;
+				WifiInfo.Text = String.Format("{0} {1}", Properties.Resources.ConnectedTo, WiFiData.HotspotName);
 
 				// The banner shows only for this exact name, matched case-sensitively, unlike the
 				// case-insensitive check in EnumConvert.
-				if (ConnectionData.HotspotName == "attwifi")
+				if (WiFiData.HotspotName == "attwifi")
 				{
 					WifiBanner.Visibility = Visibility.Visible;
 				}
@@ -85,9 +84,9 @@ namespace ELVIRIA.Windows.Client.UI
 				UpdateFlag = true;
 			}
 
-			if (updateall || CurrentWiFiData.SignalStrengthPercentage != ConnectionData.SignalStrengthPercentage)
+			if (updateall || CurrentWiFiData.SignalStrengthPercentage != WiFiData.SignalStrengthPercentage)
 			{
-				uint NewSignalStrength = SignalStrengthConvert.ToBars(ConnectionData.SignalStrengthPercentage);
+				uint NewSignalStrength = SignalStrengthConvert.ToBars(WiFiData.SignalStrengthPercentage);
 				// 999 can never equal a real bar count (0 to 5), so a forced update always sets
 				// the icon.
 				uint CurrSignalStrength = updateall ? 999 : SignalStrengthConvert.ToBars(CurrentWiFiData.SignalStrengthPercentage);
@@ -100,11 +99,11 @@ namespace ELVIRIA.Windows.Client.UI
 
 			// Update status if the status information changes, or on updateall (critical for WiFi startup)
 			if (updateall ||
-					(!updateall && ConnectionData.OperatingInVPNMobilityMode != CurrentWiFiData.OperatingInVPNMobilityMode) ||
-					(!updateall && ConnectionData.MediaDisconnected != CurrentWiFiData.MediaDisconnected))
+					(!updateall && WiFiData.OperatingInVPNMobilityMode != CurrentWiFiData.OperatingInVPNMobilityMode) ||
+					(!updateall && WiFiData.MediaDisconnected != CurrentWiFiData.MediaDisconnected))
 			{
 				// VPN mobility mode takes precedence over the media-disconnected message.
-				if (ConnectionData.OperatingInVPNMobilityMode)
+				if (WiFiData.OperatingInVPNMobilityMode)
 				{
 					StatusIcon.Source = ELVIRIAImageCache.GetImage("NotConnectedExclaim.png");
 					StatusText.Text = Globals.MainWindow.GetString("ContactVPNServerMessage");
@@ -117,7 +116,7 @@ namespace ELVIRIA.Windows.Client.UI
 						StatusText.Style = (Style)FindResource("NotConnectedMessageStyle");
 					}
 				}
-				else if (ConnectionData.MediaDisconnected)
+				else if (WiFiData.MediaDisconnected)
 				{
 					StatusIcon.Source = ELVIRIAImageCache.GetImage("NotConnectedExclaim.png");
 					StatusText.Text = Globals.MainWindow.GetString("NetworkNotAvailable");
@@ -152,7 +151,7 @@ namespace ELVIRIA.Windows.Client.UI
 			// bar count are compared against the last shown value.
 			if (UpdateFlag)
 			{
-				CurrentWiFiData = ConnectionData;
+				CurrentWiFiData = WiFiData;
 			}
 		}
 

@@ -114,7 +114,6 @@ namespace ELVIRIA.Windows.Client.UI
 			{
 				foreach (IWiFiConnectionSubtype CST in WiFiTile.ConnectionInfo.ConnectionSubtypeList)
 				{
-					int x = CST.AvailableHotspots.Length;
 					foreach (IWiFiAvailableHotspots HS in CST.AvailableHotspots)
 					{
 						HStype = EnumConvert.ToHotSpotTypes(CST.SubtypeId, HS);

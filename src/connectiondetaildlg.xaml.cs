@@ -98,10 +98,8 @@ namespace ELVIRIA.Windows.Client.UI
 		public static void ShowDlg(Window Parent, string Title, string IconName, string Message)
 		{
 			ConnectionDetailDlg dlg;
-			Rect rcWork;
 
 			dlg = new ConnectionDetailDlg(Parent, Title, IconName, Message);
-			rcWork = SystemParameters.WorkArea;
 			dlg.ShowDialog();
 		}// ShowDlg
 
@@ -179,12 +177,12 @@ namespace ELVIRIA.Windows.Client.UI
 		/// <summary>
 		///	AddGridMessage - Add a message to the gird
 		/// </summary>
-		public void AddGridMessage(string Message1, string Message2)
+		public void AddGridMessage(string Label, string Value)
 		{
 			// Dictionary.Add throws ArgumentException when the label is already present, so each
 			// label can be used only once.
-			this.DetailsMessage.Add(Message1, Message2);
-		}// AddGridMessage(string Message1, string Message2
+			this.DetailsMessage.Add(Label, Value);
+		}// AddGridMessage(string Label, string Value
 
 		/// <summary>
 		///	AddToMessage
@@ -282,7 +280,7 @@ namespace ELVIRIA.Windows.Client.UI
 		///	AddDetailsGrid - Builds a grid of the detail messages; the caller has to add it
 		/// to the dialog afterwards.
 		/// </summary>
-		public Grid AddDetailsGrid(Dictionary<string, string> MessageList)
+		public Grid AddDetailsGrid(Dictionary<string, string> Details)
 		{
 			Grid grdDetails = new Grid();
 			ColumnDefinition colDef1, colDef2;
@@ -299,7 +297,7 @@ namespace ELVIRIA.Windows.Client.UI
 
 			// Rows follow the dictionary's enumeration order, and the clipboard text in
 			// Window_PreviewKeyDown uses the same order.
-			foreach (KeyValuePair<string, string> pair in MessageList)
+			foreach (KeyValuePair<string, string> pair in Details)
 			{
 				RowDefinition rowDef = new RowDefinition();
 				rowDef.Height = new GridLength(0, GridUnitType.Auto);

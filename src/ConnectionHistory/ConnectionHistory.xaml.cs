@@ -38,7 +38,7 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
             m_runningAsPLAP = runningAsPLAP;
 
             Title = UIResources.ConnectionHistoryTitle;
-            Closing += (c, d) =>
+            Closing += (sender, e) =>
                 {
                     m_logger.LogInfo("Connection History closing");
                 };
@@ -86,7 +86,7 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
             m_connectionHistorySummary.Columns[0].Header = m_dataAccess.GetConnectionsDateRange().Trim();
         }
 
-        private void MenuTasksExit_Click(object sender, RoutedEventArgs e)
+        private void MenuFileExit_Click(object sender, RoutedEventArgs e)
         {
             Close();
         }

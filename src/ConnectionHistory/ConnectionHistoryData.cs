@@ -107,7 +107,7 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
         public List<ConnectionHistoryData> GetConnectionEventsData()
         {
             xDoc = XDocument.Load(filePath);
-            List<ConnectionHistoryData> eventDetailList = new List<ConnectionHistoryData>();
+            List<ConnectionHistoryData> eventDetailList;
 
             eventDetailList = (from x in xDoc.Descendants("Event")
                                select new ConnectionHistoryData
@@ -115,7 +115,7 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
                                    // The group number stays a string, so grouping and summary
                                    // lookup compare it as text, e.g. "01" does not match "1".
                                    ConnectionId = x.Element("EventGroupNum").Value,
-                                   ConDateTime = Convert.ToDateTime(x.Element("DateTime").Value.ToString(), new CultureInfo("en-US")),
+                                   ConDateTime = Convert.ToDateTime(x.Element("DateTime").Value, new CultureInfo("en-US")),
                                    Duration = x.Element("Duration").Value,
                                    Traffic = x.Element("Traffic").Value,
                                    EventCode = x.Element("EventName").Value,
@@ -137,13 +137,13 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
         public List<ConnectionHistoryData> GetConnectionEventGroupSummaryData()
         {
                 xDoc = XDocument.Load(filePath);
-                List<ConnectionHistoryData> eventDetailList = new List<ConnectionHistoryData>();
+                List<ConnectionHistoryData> eventDetailList;
 
                 eventDetailList = (from x in xDoc.Descendants("Summary")
                                    select new ConnectionHistoryData
                                    {
                                        ConnectionId = x.Attribute("GroupNum").Value,
-                                       ConDateTime = Convert.ToDateTime(x.Attribute("DateTime").Value.ToString(), new CultureInfo("en-US")),
+                                       ConDateTime = Convert.ToDateTime(x.Attribute("DateTime").Value, new CultureInfo("en-US")),
                                        Duration = x.Attribute("Duration").Value,
                                        Traffic = x.Attribute("Traffic").Value,
                                        EventCode = x.Attribute("EventName").Value,
@@ -161,7 +161,7 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
         public List<ConnectionHistorySummaryData> GetConnectionEventsSummaryData()
         {
             xDoc = XDocument.Load(filePath);
-            List<ConnectionHistorySummaryData> eventDetailList = new List<ConnectionHistorySummaryData>();
+            List<ConnectionHistorySummaryData> eventDetailList;
 
             eventDetailList = (from x in xDoc.Descendants("ConnectionsSummary")
                                select new ConnectionHistorySummaryData
@@ -180,9 +180,7 @@ namespace ELVIRIA.Windows.Client.UI.ConnectionHistory
         /// </summary>
         public string GetConnectionsDateRange()
         {
-            string range = string.Empty;
-            range = xDoc.Descendants("ConnectionsSummaryDateRange").First().Value;
-            return range;
+            return xDoc.Descendants("ConnectionsSummaryDateRange").First().Value;
         }
 
         /// <summary>
