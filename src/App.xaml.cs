@@ -51,8 +51,7 @@ namespace ELVIRIA.Windows.Client.UI
             // The cast assumes ExceptionObject is an Exception; non-Exception throwables would
             // make this cast fail inside the handler.
             Exception ex = (Exception)e.ExceptionObject;
-            ILogger logger = ILoggerFactory.GetLogger();
-            logger.LogInfo(ex.Message);
+            ILoggerFactory.GetLogger().LogInfo(ex.Message);
         }
 
         private void ELVIRIAMainWin_SessionEnding(object sender, SessionEndingCancelEventArgs e)

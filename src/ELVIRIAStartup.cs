@@ -140,7 +140,7 @@ namespace ELVIRIA.Windows.Client.UI
          // COM process security must be set before any COM call. It can only be set once per
          // process, so it sits ahead of everything else. The result is not checked, and startup
          // goes on whether or not it succeeded.
-         int secRes = CoInitializeSecurity(IntPtr.Zero, -1, IntPtr.Zero, IntPtr.Zero, RpcAuthnLevel.Default, RpcImpLevel.Impersonate, IntPtr.Zero, EoAuthnCap.None, IntPtr.Zero);
+         CoInitializeSecurity(IntPtr.Zero, -1, IntPtr.Zero, IntPtr.Zero, RpcAuthnLevel.Default, RpcImpLevel.Impersonate, IntPtr.Zero, EoAuthnCap.None, IntPtr.Zero);
 
          // This is the default process result. The -getstatus request overwrites it with the FSM
          // state, and Main returns it.
@@ -263,7 +263,7 @@ namespace ELVIRIA.Windows.Client.UI
       {
          Int32 hOpenedDesktop = -1;
          Int32 switchRes = -1;
-         hOpenedDesktop = OpenDesktop("Default", 0, false, (Int32)0x100);
+         hOpenedDesktop = OpenDesktop("Default", 0, false, 0x100);
          if (hOpenedDesktop != 0)
          {
             switchRes = SwitchDesktop(hOpenedDesktop);
@@ -287,7 +287,7 @@ namespace ELVIRIA.Windows.Client.UI
       private void Run(string[] args)
       {
          // Assume we're in application context when client is launched.
-         int lineNbr = 90;
+         int bannerWidth = 90;
          // The banner text also records whether the client started on the secure (sign-in)
          // desktop.
          string desktop = " NETCLIENT IS STARTING UP";
@@ -296,7 +296,7 @@ namespace ELVIRIA.Windows.Client.UI
             desktop += " on the Secure desktop";
          }
          desktop += "!! ";
-         m_logger.LogInfoBanner(lineNbr, desktop);
+         m_logger.LogInfoBanner(bannerWidth, desktop);
 
          AppDomain currentDomain = AppDomain.CurrentDomain;
          // These handlers only log. They are attached before any real work, so later failures
@@ -515,20 +515,20 @@ namespace ELVIRIA.Windows.Client.UI
          if (InitOnly)
          {
             m_logger.LogInfo("Just do initialization as client is launched with a command-line parameter 'initonly'");
-            ELVIRIA.Windows.Client.Infrastructure.NetClientDLL.ReturnType returnCode = 0;
+            ELVIRIA.Windows.Client.Infrastructure.NetClientDLL.ReturnType returnCode = Infrastructure.NetClientDLL.ReturnType.Success;
             Infrastructure.NetClientDLL.INetClientDLLFactory.InitFactory(System.Windows.Threading.Dispatcher.CurrentDispatcher);
             netClientDLL = Infrastructure.NetClientDLL.INetClientDLLFactory.GetDll;
             returnCode = netClientDLL.InitializeComponent(-1, out string errorMsg);
 
             // A failed initialization is only logged. The adapter is still closed and the process
             // exits.
-            if (returnCode != 0)
+            if (returnCode != Infrastructure.NetClientDLL.ReturnType.Success)
             {
                m_logger.LogInfo("problem occurred during initialization: " + returnCode.ToString());
             }
             m_logger.LogInfo("Initialization completed successfully.");
             returnCode = netClientDLL.Close();
-            if (returnCode != 0)
+            if (returnCode != Infrastructure.NetClientDLL.ReturnType.Success)
             {
                m_logger.LogInfo("problem occurred during com adapter close: " + returnCode.ToString());
             }
@@ -566,14 +566,13 @@ namespace ELVIRIA.Windows.Client.UI
          // held for the whole UI lifetime.
          GC.KeepAlive(this.ClientMutex);
 
-         m_logger.LogInfoBanner(lineNbr, " NetClient done ");
+         m_logger.LogInfoBanner(bannerWidth, " NetClient done ");
          ILoggerFactory.StopLogger();
       }
 
       private void TaskScheduler_UnobservedTaskException(object sender, System.Threading.Tasks.UnobservedTaskExceptionEventArgs e)
       {
-         Exception ex = e.Exception;
-         m_logger.LogError("Task Scheduler Unobserved Task Exception:\n" + ex.ToString());
+         m_logger.LogError("Task Scheduler Unobserved Task Exception:\n" + e.Exception.ToString());
          // Marking the exception observed keeps a faulted task from ending the process when it is
          // finalized.
          e.SetObserved();

@@ -207,12 +207,8 @@ namespace ELVIRIA.Windows.Client.UI
         {
             get
             {
-                string pathToLogResource;
-
                 // per-machine configuration
-                pathToLogResource = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\AGNS\NetClient";
-
-                return pathToLogResource;
+                return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\AGNS\NetClient";
             }
         }
     }
@@ -231,7 +227,7 @@ namespace ELVIRIA.Windows.Client.UI
 
             // The result picks the icon name "SignalStrength{n}Lrg.png", so there must be an image
             // for every value from 0 to 5.
-            return ((uint)Math.Ceiling((double)Percentage / (double)20));
+            return (uint)Math.Ceiling(Percentage / 20.0);
         }
     }
     /// <summary>
@@ -425,8 +421,7 @@ namespace ELVIRIA.Windows.Client.UI
 		public static Inline URL(Inline Element, string URLString)
 		{
 			// Throws UriFormatException when URLString is not an absolute URI.
-			Hyperlink HD    = new Hyperlink(Element) { NavigateUri = new Uri (URLString) };
-			return (HD);
+			return new Hyperlink(Element) { NavigateUri = new Uri (URLString) };
 		}
 
 		#endregion

@@ -24,7 +24,7 @@ namespace ELVIRIA.Windows.Client.UI
                     break;
                 case HotspotTypes.Private: SSIDTypeImg = ELVIRIAImageCache.GetImage("ic_unlock_orange.png");
                     break;
-                // Open shares the yellow ball icon with any type not listed here.
+                // ThirdParty shares the yellow ball icon with any type not listed here.
                 case HotspotTypes.ThirdParty:
                 default: SSIDTypeImg = ELVIRIAImageCache.GetImage("ic_yellow_ball.png");
                     break;
@@ -41,7 +41,7 @@ namespace ELVIRIA.Windows.Client.UI
 
             // The bar count also picks the icon file, e.g. 3 bars loads "SignalStrength3Sml.png",
             // so every possible bar value needs a matching image.
-            NumBars = (uint)SignalStrengthConvert.ToBars(SignalStrength);
+            NumBars = SignalStrengthConvert.ToBars(SignalStrength);
             SignalStrengthImg = ELVIRIAImageCache.GetImage("SignalStrength" + NumBars.ToString() + "Sml.png");
 
             this.IsCurrent = IsCurrent;

@@ -354,7 +354,7 @@ namespace ELVIRIAWindowsClientCOMAdapterServerLib
                 case COMADAPTER_PROPERTIES.WINDOWS_VERSION:
                     return Environment.OSVersion.Version.ToString();
                 case COMADAPTER_PROPERTIES.WINDOWS_EDITION:
-                    return ReadRegistry(() => Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName", null))
+                    return CallRegistry(() => Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName", null))
                            ?? RuntimeInformation.OSDescription;
                 default:
                     return null;
@@ -516,11 +516,11 @@ namespace ELVIRIAWindowsClientCOMAdapterServerLib
 
         static void SetFsmState(int state)
         {
-            ReadRegistry(() => { Registry.SetValue(@"HKEY_CURRENT_USER\Software\SOLRIVO\NetClient", "FSMState", state, RegistryValueKind.DWord); return null; });
+            CallRegistry(() => { Registry.SetValue(@"HKEY_CURRENT_USER\Software\SOLRIVO\NetClient", "FSMState", state, RegistryValueKind.DWord); return null; });
         }
 
         /// <summary>Runs a registry call; where there is no registry (not Windows) it gives null.</summary>
-        static object ReadRegistry(Func<object> call)
+        static object CallRegistry(Func<object> call)
         {
             try { return call(); }
             catch (Exception ex) when (ex is PlatformNotSupportedException || ex is TypeInitializationException || ex is UnauthorizedAccessException
