@@ -33,7 +33,7 @@ namespace ELVIRIA.Windows.Client.UI
 				 (AssemblyProductAttribute)executingAssembly.GetCustomAttributes(typeof(AssemblyProductAttribute), false)[0];
 			AssemblyCopyrightAttribute assemblyCopyright =
 				 (AssemblyCopyrightAttribute)executingAssembly.GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false)[0];
-			AssemblyCompanyAttribute assemblyKeyFile =
+			AssemblyCompanyAttribute assemblyCompany =
 				 (AssemblyCompanyAttribute)executingAssembly.GetCustomAttributes(typeof(AssemblyCompanyAttribute), false)[0];
 			AssemblyDescriptionAttribute assemblyDesc =
 				 (AssemblyDescriptionAttribute)executingAssembly.GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0];
@@ -58,7 +58,7 @@ namespace ELVIRIA.Windows.Client.UI
 
 			String version = assemblyVersion.InformationalVersion;
 
-			String ourSpecialEdition = RegUtils.GetString("CurrentInstall", "PackageType");
+			String edition = RegUtils.GetString("CurrentInstall", "PackageType");
 
 			String apDir = string.Empty;
 			String packageId = string.Empty;
@@ -70,7 +70,7 @@ namespace ELVIRIA.Windows.Client.UI
 			AddLinesTxtblock(AboutDetails, string.Format(Globals.MainWindow.GetString("AboutDialogVersion"),version));
 			// The edition comes from the registry value read above and is wrapped in newlines so
 			// it stands on its own line below the version.
-			AddLinesTxtblock(AboutDetails, string.Format("\n" + Globals.MainWindow.GetString("Edition") + "\n", ourSpecialEdition));
+			AddLinesTxtblock(AboutDetails, string.Format("\n" + Globals.MainWindow.GetString("Edition") + "\n", edition));
 			// Hidden rather than Collapsed, so the image still reserves its layout space.
 			ZLImage.Visibility = Visibility.Hidden;
             // Convert.ToString turns a null property into an empty string, so a missing value is
@@ -83,12 +83,11 @@ namespace ELVIRIA.Windows.Client.UI
             
             string productVersion;
             string fileVersion;
-            bool flagResult;
-            flagResult = GetOPSWATVersion(out productVersion, out fileVersion);
+            bool opswatVersionFound = GetOPSWATVersion(out productVersion, out fileVersion);
 		
 			// Non-short-circuit &, so both checks always run; the line appears only when both the
 			// NetLPE.DLL and libwaapi.dll files exist.
-			if (IsLpeInstalled() & flagResult)
+			if (IsLpeInstalled() & opswatVersionFound)
 			{
 				AddLinesTxtblock(AboutDetails, Globals.MainWindow.GetString("EndpointSecurity") +
 						  " " + productVersion + ", " + fileVersion + "\n");
@@ -129,9 +128,9 @@ namespace ELVIRIA.Windows.Client.UI
 			}
 
 			// The link is built even when it is not shown; its click handler opens the URI itself.
-			Hyperlink webLiks = new Hyperlink(new Run(Globals.MainWindow.GetString("PublicLicenseLinkText")));
-			webLiks.NavigateUri = new Uri("https://opensource.org/licenses/MS-PL");
-			webLiks.Click += new RoutedEventHandler(HandleLinkClick);
+			Hyperlink licenseLink = new Hyperlink(new Run(Globals.MainWindow.GetString("PublicLicenseLinkText")));
+			licenseLink.NavigateUri = new Uri("https://opensource.org/licenses/MS-PL");
+			licenseLink.Click += new RoutedEventHandler(HandleLinkClick);
 			
 			AddLinesTxtblock(AboutDetails, Globals.MainWindow.GetString("LicenseText1") + "\n");
 			AddLinesTxtblock(AboutDetails, Globals.MainWindow.GetString("LicenseText2") + " ");
@@ -144,7 +143,7 @@ namespace ELVIRIA.Windows.Client.UI
 			}
 			else
 			{
-				AboutDetails.Inlines.Add(webLiks);
+				AboutDetails.Inlines.Add(licenseLink);
 			}
 
 			Copyright.TextWrapping = TextWrapping.Wrap;
@@ -157,9 +156,8 @@ namespace ELVIRIA.Windows.Client.UI
 		{
 			// The cast throws if the handler is ever attached to something other than a Hyperlink.
 			Hyperlink hl = (Hyperlink)sender;
-			string navigateUri = hl.NavigateUri.ToString();
 			// Passing the URI to Process.Start opens it with the shell's default handler.
-			Process.Start(new ProcessStartInfo(navigateUri));
+			Process.Start(new ProcessStartInfo(hl.NavigateUri.ToString()));
 			// Marking the event handled keeps the Hyperlink from also trying its own navigation.
 			e.Handled = true;
 		}
@@ -192,9 +190,9 @@ namespace ELVIRIA.Windows.Client.UI
 		/// <summary>
 		/// To Write the lines to About Dialogue
 		/// </summary>
-		private void AddLinesTxtblock(TextBlock AboutDetails, string txtLine)
+		private void AddLinesTxtblock(TextBlock textBlock, string txtLine)
 		{
-			AboutDetails.Inlines.Add(new Run(txtLine));
+			textBlock.Inlines.Add(new Run(txtLine));
 		}
 
 		/// <summary>

@@ -106,9 +106,7 @@ namespace ELVIRIA.Windows.Client.UI
                 // nothing after it.
                 if (wanData.SubscriberNumber.Length > 0)
                 {
-                    string tmp;
-                    tmp = Properties.Resources.ConnectedTo + " " + wanData.SubscriberNumber;
-                    this.DialInfo.Text = tmp;
+                    this.DialInfo.Text = Properties.Resources.ConnectedTo + " " + wanData.SubscriberNumber;
                     this.DialInfo.Visibility = System.Windows.Visibility.Visible;
                 }
                 else

@@ -70,8 +70,7 @@ namespace ELVIRIA.Windows.Client.UI
                 // before closing.
                 if (tag is MessageBoxResult)
                 {
-                    MessageBoxResult result = (MessageBoxResult)tag;
-                    this.Result = result;
+                    this.Result = (MessageBoxResult)tag;
                 }
             }
 

@@ -61,10 +61,9 @@ namespace ELVIRIA.Windows.Client.UI
             CustomIcon.LoadCustomIcon(this);
             Title = Properties.Resources.DefaultMessageBoxTitle;
 
-            IntPtr iconhandle = SystemIcons.Exclamation.Handle;
             // Converts the system exclamation icon into a WPF image; Int32Rect.Empty takes the
             // whole icon.
-            this.LowSignalStrengthIcon.Source = Imaging.CreateBitmapSourceFromHIcon(iconhandle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            this.LowSignalStrengthIcon.Source = Imaging.CreateBitmapSourceFromHIcon(SystemIcons.Exclamation.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             this.LowSignalOkButton.Content = Properties.Resources.OK;
 
             this.LowSignalStrengthText.Text = Properties.Resources.LowSignalStrengthMessage;

@@ -67,10 +67,8 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         {
           if (this.m_updater.AreAllDatabasesInstalled)
           {
-            string message = Properties.Resources.AllAPDatabasesDownloaded;
-            ELVIRIAMessageBox messageDialog = new ELVIRIAMessageBox(this, message, Properties.Resources.DefaultMessageBoxTitle,
-              MessageBoxButton.OK, MessageBoxImage.Information) {Owner = this};
-            messageDialog.ShowDialog();
+            new ELVIRIAMessageBox(this, Properties.Resources.AllAPDatabasesDownloaded, Properties.Resources.DefaultMessageBoxTitle,
+              MessageBoxButton.OK, MessageBoxImage.Information) {Owner = this}.ShowDialog();
         }
       }));
 

@@ -95,8 +95,7 @@ namespace ELVIRIA.Windows.Client.UI.GPSMap.View
             // The Yahoo maps flag from the wireless WAN filter criteria chooses the Bing URL;
             // otherwise Google is used.
             IAPFilterCriteria filters = netClientDLL.GetAccessPointFilterCriteria(COMADAPTER_ENUM_PROVIDER_TYPE.COMADAPTER_ENUM_PROVIDER_TYPE_WIRELESS_WAN);
-            Boolean useYahooMap = filters.UseYahooMaps;
-            if (useYahooMap)
+            if (filters.UseYahooMaps)
             {
                 UseBingMap(latitude, longitude);
             }
@@ -142,8 +141,7 @@ namespace ELVIRIA.Windows.Client.UI.GPSMap.View
             {
                 m_metric = false;
             }
-            string altitude = ConvertAltitude();
-            txbGpsAltitude.Text = altitude;
+            txbGpsAltitude.Text = ConvertAltitude();
             txbGpsSpeed.Text = ConvertSpeed();
         }
 
@@ -180,19 +178,19 @@ namespace ELVIRIA.Windows.Client.UI.GPSMap.View
             if (m_GPSData == null || !m_GPSData.IsGPSInfoValid)
                 return "";
             double temp;
-            double? m_gpsVelocity = getVelocity();
-            if (m_gpsVelocity != null)
+            double? velocity = getVelocity();
+            if (velocity != null)
             {
                 if (m_metric)
                 {
                     // The same scale as the MPH branch times 1.609344 miles to kilometres, so 10
                     // in gives 22.14 MPH or about 35.64 KPH.
-                    temp = Math.Abs(2.2142857142857144 * 1.609344 * (double)m_gpsVelocity);
+                    temp = Math.Abs(2.2142857142857144 * 1.609344 * (double)velocity);
                     return temp.ToString("F2") + " KPH";
                 }
                 else
                 {
-                    temp = Math.Abs(2.2142857142857144 * (double)m_gpsVelocity);
+                    temp = Math.Abs(2.2142857142857144 * (double)velocity);
                     return temp.ToString("F2") + " MPH";
                 }
             }
@@ -298,11 +296,11 @@ namespace ELVIRIA.Windows.Client.UI.GPSMap.View
             return headText;
         }
 
-        private double DMSToDecimal(String hemisphereOUmeridien, double degrees, double minutes, double seconds)
+        private double DMSToDecimal(String hemisphere, double degrees, double minutes, double seconds)
         {
             double coordValue = 0.0;
             double sign = 1.0;
-            if (hemisphereOUmeridien.Equals("W") || hemisphereOUmeridien.Equals("S"))
+            if (hemisphere.Equals("W") || hemisphere.Equals("S"))
                 sign = -1.0;
             // Degrees and minutes are floored but seconds keep their fraction; W and S make the
             // result negative.
