@@ -13,28 +13,28 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The cast throws if the binding passes anything other than a ModemType.
-            var old = (ModemType)value;
-            string newVal;
-            switch (old)
+            var modemType = (ModemType)value;
+            string text;
+            switch (modemType)
             {
                 case ModemType.V92:
-                    newVal = "v.92";
+                    text = "v.92";
                     break;
                 case ModemType.V90:
-                    newVal = "v.90";
+                    text = "v.90";
                     break;
                 case ModemType.V34:
-                    newVal = "v.34";
+                    text = "v.34";
                     break;
                 case ModemType.V32:
-                    newVal = "v.32";
+                    text = "v.32";
                     break;
                 // Any other modem type shows an empty string, not an error.
                 default:
-                    newVal = "";
+                    text = "";
                     break;
             }
-            return newVal;
+            return text;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

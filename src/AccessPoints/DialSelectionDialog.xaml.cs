@@ -82,7 +82,7 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         private const int APP_ITM_DIAL_FORMAT_FLAG_CITY_CODE = 0x1;
         /// <summary>Dial with long distance code</summary>
         private const int APP_ITM_DIAL_FORMAT_FLAG_LONG_DISTANCE = 0x2;
-        /// <summary>Ignore the dial plix value</summary>
+        /// <summary>Ignore the dial prefix value</summary>
         private const int APP_ITM_DIAL_FORMAT_FLAG_IGNORE_PREFIX = 0x4;
         /// <summary>Include the international code in the dial sequence</summary>
         private const int APP_ITM_DIAL_INTERNATIONAL = 0x10;
@@ -287,13 +287,11 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
             // Without a usable default country, the "United States" entry is selected.
             if ((string.IsNullOrEmpty(m_defaultCountry) || (!string.IsNullOrEmpty(m_defaultCountry) && countryNames.Any(p => string.Compare(p.CountryName, m_defaultCountry, StringComparison.CurrentCulture) == 0) == false)))
             {
-                var usDaCounttryData = countryNames.First(data => string.Compare(data.CountryName, "United States", StringComparison.CurrentCulture) == 0);
-                m_countryComboBox.SelectedItem = usDaCounttryData;
+                m_countryComboBox.SelectedItem = countryNames.First(data => string.Compare(data.CountryName, "United States", StringComparison.CurrentCulture) == 0);
             }
             else
             {
-                var daCountryData = countryNames.First(data => string.Compare(data.CountryName, m_defaultCountry, StringComparison.CurrentCulture) == 0);
-                m_countryComboBox.SelectedItem = daCountryData;
+                m_countryComboBox.SelectedItem = countryNames.First(data => string.Compare(data.CountryName, m_defaultCountry, StringComparison.CurrentCulture) == 0);
                 // Nulled so later loads do not reselect it.
                 m_defaultCountry = null;   
             }
@@ -436,12 +434,10 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
                     m_regionLabel.Visibility = Visibility.Visible;
                     m_regionComboBox.Visibility = Visibility.Visible;
 
-                    IList<String> li_data;
-                    var li = new List<string>(regionsData.RegionsNames);
-                    li.Insert(0, s_allOption);
-                    li_data = li;
+                    var regionNames = new List<string>(regionsData.RegionsNames);
+                    regionNames.Insert(0, s_allOption);
 
-                    m_regionComboBox.ItemsSource = li_data;
+                    m_regionComboBox.ItemsSource = regionNames;
 
                     UIUtils.SetTextualComboBoxMinWidth(m_regionComboBox);
                     
@@ -467,7 +463,7 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
                     {
                         // A preset region missing from the list selects "(All)", so SelectionChanged
                         // still runs and the city update follows.
-                        m_regionComboBox.SelectedItem = li.Contains(m_defaultRegion) ? m_defaultRegion : s_allOption;
+                        m_regionComboBox.SelectedItem = regionNames.Contains(m_defaultRegion) ? m_defaultRegion : s_allOption;
                         m_defaultRegion = null;
                     }
                 }
@@ -551,9 +547,9 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
             {
                 if (successful)
                 {
-                    var ls_data = new List<string>(cities);
-                    ls_data.Insert(0, s_allOption);
-                    m_cityComboBox.ItemsSource = ls_data;
+                    var cityNames = new List<string>(cities);
+                    cityNames.Insert(0, s_allOption);
+                    m_cityComboBox.ItemsSource = cityNames;
 
                     UIUtils.SetTextualComboBoxMinWidth(m_cityComboBox);
                     
@@ -631,8 +627,8 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
         private void PressSearchButton()
         {
             // simulate the button press
-            var ap = UIElementAutomationPeer.CreatePeerForElement(m_searchDialButton);
-            var ip = ap.GetPattern(PatternInterface.Invoke) as IInvokeProvider;
+            var peer = UIElementAutomationPeer.CreatePeerForElement(m_searchDialButton);
+            var ip = peer.GetPattern(PatternInterface.Invoke) as IInvokeProvider;
             // Invoke raises the button's Click, which runs the search handler.
             ip.Invoke();
         }
@@ -1109,18 +1105,18 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
 
         private void HandleOKButtonClick(object sender, RoutedEventArgs e)
         {
-            IList<DialAccessPoint> accessPointsWereSelected = GetSelectedPhoneNumbers();
+            IList<DialAccessPoint> selectedAccessPoints = GetSelectedPhoneNumbers();
 
-            if (accessPointsWereSelected.Count > 0)
+            if (selectedAccessPoints.Count > 0)
             {
                 bool continueWithOk = true;
                 
                 // Only the first selected point's country decides whether the New York check runs.
-                if (string.Equals(accessPointsWereSelected[0].CountryCode, "US", StringComparison.Ordinal))
+                if (string.Equals(selectedAccessPoints[0].CountryCode, "US", StringComparison.Ordinal))
                 {
                     bool containsNewYork = false;
 
-                    foreach (DialAccessPoint ap in accessPointsWereSelected)
+                    foreach (DialAccessPoint ap in selectedAccessPoints)
                     {
                         if (string.Equals(ap.RegionName, "New York", StringComparison.Ordinal))
                         {
@@ -1131,17 +1127,16 @@ namespace ELVIRIA.Windows.Client.UI.AccessPoints
 
                     if (containsNewYork)
                     {
-                        bool? newYorkDialogResult = new NYNoticeDialog { Owner = this }.ShowDialog();
                         // Only an explicit true result continues, so closing the notice counts as
                         // cancel.
-                        continueWithOk = newYorkDialogResult != null && newYorkDialogResult.GetValueOrDefault();
+                        continueWithOk = new NYNoticeDialog { Owner = this }.ShowDialog() == true;
                     }
                 }
                 
                 if (continueWithOk)
                 {
                     UIUtils.SetBusyMousePointer();
-                    m_dataAccess.GetDialAuthData(accessPointsWereSelected, GetDialAuthDataCallback);
+                    m_dataAccess.GetDialAuthData(selectedAccessPoints, GetDialAuthDataCallback);
                 }
             }
             else
